@@ -1,0 +1,8 @@
+namespace GoogleMobileAds.Api
+{
+    // Enum used to describe the types of Native Ads available.
+    public enum NativeAdType
+    {
+        CustomTemplate
+    };
+}
