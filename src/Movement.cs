@@ -276,12 +276,13 @@ public class Movement : MonoBehaviour {
 
                 transform.rotation *= Quaternion.Euler(0, angle, 0); // Rotating the character's object
 
+                float moveSpeed = speed;
                 if (onwater)
                 {
-                    speed *= 0.8f; // Moving slower on water
+                    moveSpeed *= 0.8f; // Moving slower on water
                 }
 
-                transform.Translate(0,0,speed); // Moving the character's object     
+                transform.Translate(0,0,moveSpeed); // Moving the character's object     
 
             }
             else {

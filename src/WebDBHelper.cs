@@ -48,6 +48,11 @@ public class WebDBHelper : MonoBehaviour {
 					{
 						StartCoroutine(downloadImageFromUrl(downloadList[downloadedCnt].getIconUrl(), downloadList[downloadedCnt].getName()));
 					}
+					else
+					{
+						imageDownLoaded = true;
+						downloadedCnt++;
+					}
 				}
 			}
 			else

@@ -80,6 +80,8 @@ public class AdManager : MonoBehaviour
 	void Start ()
     {
         this.RequestInterstitial();
+        this.RequestBanner(isMain);
+        this.RequestRewardBasedVideo();
 
         this.setUnity();
         this.setVungle();
