@@ -61,11 +61,13 @@ namespace UnityEngine
             return copy;
         }
 
+        // What Unity serializes, and so copies: public fields and [SerializeField] ones.
         static IEnumerable<FieldInfo> Fields(Type t)
         {
             for (; t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    yield return f;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+                        yield return f;
         }
 
         internal static void DestroyNow(Object obj)
