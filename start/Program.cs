@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -66,8 +67,9 @@ public static class Program
         for (int k = words.Length - 1; k >= 1; k--)
         {
             var target = GameObject.Find(string.Join(" ", words.Take(k)));
-            var method = target?.GetComponents<MonoBehaviour>().Select(b => b.GetType().GetMethod(words[k]))
-                .FirstOrDefault(m => m != null && m.GetParameters().Length == (words.Length > k + 1 ? 1 : 0));
+            var method = target?.GetComponents<MonoBehaviour>()
+                .SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                .FirstOrDefault(m => m.Name == words[k] && m.GetParameters().Length == (words.Length > k + 1 ? 1 : 0));
             if (method == null) continue;
             string arg = string.Join(" ", words.Skip(k + 1));
             var type = method.GetParameters().FirstOrDefault()?.ParameterType;

@@ -26,7 +26,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<Action> posted = new List<Action>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static bool loading;
         internal static string pendingScene;
         internal static Vector3 mousePosition;
@@ -178,12 +178,13 @@ namespace UnityEngine
         {
             if (!(c is MonoBehaviour b)) return false;
             if (message == "Awake") b.awakened = true;
-            var key = (c.GetType(), message);
+            var key = (c.GetType(), message, arg != null);
             if (!methods.TryGetValue(key, out var m))
             {
                 for (var t = c.GetType(); m == null && t != typeof(MonoBehaviour); t = t.BaseType)
                     m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .FirstOrDefault(x => x.Name == message && x.GetParameters().Length <= 1);
+                        .Where(x => x.Name == message && x.GetParameters().Length <= 1)
+                        .OrderBy(x => x.GetParameters().Length == (arg == null ? 0 : 1) ? 0 : 1).FirstOrDefault();
                 methods[key] = m;
             }
             if (m == null) return false;
