@@ -88,6 +88,8 @@ namespace UnityEngine
             var now = posted.ToList();
             posted.Clear();
             now.ForEach(a => a());
+            // Coroutines started during this frame's messages wait for the next frame, as in Unity.
+            var waiting = routines.ToList();
 
             List<MonoBehaviour> fresh;
             while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0)
@@ -106,10 +108,10 @@ namespace UnityEngine
                 invokes.Remove(i);
                 if (i.owner && i.owner.gameObject.live) Call(i.owner, i.method);
             }
-            foreach (var r in routines.ToList())
+            foreach (var r in waiting)
             {
                 if (!r.owner || !r.owner.gameObject.live) r.done = true;
-                else if (!(r.wait is WaitForSeconds) || Time.time >= r.resumeAt) Step(r);
+                else if (!r.done && (!(r.wait is WaitForSeconds) || Time.time >= r.resumeAt)) Step(r);
                 if (r.done) routines.Remove(r);
             }
 
