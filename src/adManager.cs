@@ -155,6 +155,7 @@ public class AdManager : MonoBehaviour
         TJPlacement.OnRequestFailure += PlacementRequestFailure;
         TJPlacement.OnContentShow += PlacementContentShow;
         TJPlacement.OnContentDismiss += PlacementContentDismiss;
+        p.RequestContent();
         startTapJoy = true;
     }
 

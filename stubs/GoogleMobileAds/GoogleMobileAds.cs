@@ -38,15 +38,23 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        bool loaded;
+        bool loaded, released;
         protected abstract string kind { get; }
 
         public bool IsLoaded() => loaded;
+
+        // A destroyed ad is not loaded, and a load still under way ends without an event.
+        protected void Release()
+        {
+            loaded = false;
+            released = true;
+        }
 
         protected void Load(string adUnitId)
         {
             Host.Post(() =>
             {
+                if (released) return;
                 loaded = !string.IsNullOrEmpty(adUnitId);
                 if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Invalid ad unit id" });
@@ -72,7 +80,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) => Load(adUnitId);
         public void Show() => ShowAndClose();
-        public void Destroy() { }
+        public void Destroy() => Release();
     }
 
     public class RewardBasedVideoAd : TestAd

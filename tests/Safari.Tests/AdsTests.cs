@@ -30,6 +30,9 @@ public class AdsTests
         ads.showRewardedVideo();
         Host.Run(0.06f);
         ads.showRewardedVideo();
+        ads.destroyInterstitial();
+        Assert.False(ads.isInterstitialLoaded());
+        ads.showInterstitial();
         Assert.Equal(new[] { "AdMob: interstitial shown", "AdMob: SmartBanner banner at Top hidden", "AdMob: SmartBanner banner at Top shown",
             "AdMob: banner destroyed", "AdMob: Banner banner at Bottom shown", "AdMob: rewarded video shown", "AdMob: rewarded video shown" },
             Play.log.SkipWhile(l => !l.Contains("interstitial")).Where(l => l.StartsWith("AdMob")));
@@ -68,15 +71,14 @@ public class AdsTests
         Play.ToMain();
         var ads = Play.Get<AdManager>("AdManager");
         ads.setTapJoy();
-        ads.PlacementRequestSuccess(null);
         Assert.False(ads.isTapJoyContentsReady());
-        Host.Frame();
+        Host.Run(0.2f);
         Assert.True(ads.isTapJoyContentsReady() && ads.isTapJoyStarted());
         Assert.False(ads.isTapJoyConnected());
         ads.showTapJoy();
         Assert.False(ads.isTapJoyContentsReady());
-        Host.Run(0.1f);
-        Assert.True(ads.isTapJoyContentsReady());
-        Assert.Single(Play.log, "Tapjoy: play_video content shown");
+        Host.Run(0.2f);
+        ads.showTapJoy();
+        Assert.Equal(2, Play.log.Count(l => l == "Tapjoy: play_video content shown"));
     }
 }
