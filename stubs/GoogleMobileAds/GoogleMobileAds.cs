@@ -103,7 +103,6 @@ namespace GoogleMobileAds.Api
         protected override string kind => "banner";
 
         public bool visible { get; private set; }
-        public bool destroyed { get; private set; }
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
@@ -121,13 +120,13 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             visible = false;
-            destroyed = true;
+            Release();
             Debug.Log("AdMob: banner destroyed");
         }
 
         void SetVisible(bool value)
         {
-            if (value == visible || destroyed || !IsLoaded()) return;
+            if (value == visible || !IsLoaded()) return;
             visible = value;
             Debug.Log($"AdMob: {size} banner at {position} {(value ? "shown" : "hidden")}");
         }
