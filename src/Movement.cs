@@ -244,7 +244,7 @@ public class Movement : MonoBehaviour {
                         }
                     
                         
-                        if (state == "attack") {  // Attack logic beginning
+                        if (state == "attack" && !isDead) {  // Attack logic beginning
                             stopWalk();
                             stopRun();
                             stopEat();

@@ -133,10 +133,19 @@ public class WebDBHelper : MonoBehaviour {
 						int width = 215;
 						int height = 149;
 
+						Texture2D icon = www.texture;
+						Color[] pixels = new Color[width * height];
+						for (int i = 0; i < pixels.Length; i++)
+						{
+							pixels[i] = icon.GetPixelBilinear((i % width + 0.5f) / width, (i / width + 0.5f) / height);
+						}
+
 						Texture2D image = new Texture2D(width, height, TextureFormat.ARGB32, false);
-						image.SetPixels(0,0,width,height, www.texture.GetPixels());
+						image.SetPixels(0,0,width,height, pixels);
 					    image.Apply();
 					    byte[] bytes = image.EncodeToPNG();
+						Destroy(icon);
+						Destroy(image);
 
 						Debug.Log(bytes);
 

@@ -51,7 +51,7 @@ public class WebView : MonoBehaviour {
 
 	public void closeWebView()
 	{
-		Destroy(webViewObject);
+		Destroy(webViewObject.gameObject);
 
 		btnClose.gameObject.SetActive(false);
 		

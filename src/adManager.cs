@@ -262,7 +262,7 @@ public class AdManager : MonoBehaviour
         #if UNITY_ANDROID
             string adUnitId = androidAdmobRewardedVideoId;
         #elif UNITY_IOS
-            string adUnitId = "unexpected_platform";
+            string adUnitId = iOSAdmobRewardedVideoId;
         #else
             string adUnitId = "unexpected_platform";
         #endif
@@ -364,6 +364,7 @@ public class AdManager : MonoBehaviour
 
     public void HandleOnAdFailedToLoadBanner(object sender, AdFailedToLoadEventArgs args)
     {
+        this.bannerView.Destroy();
         RequestBanner(false);
     }
 
@@ -430,6 +431,7 @@ public class AdManager : MonoBehaviour
         MonoBehaviour.print(
             "Interstitial Failed to load: " + args.Message);
 
+        this.interstitial.Destroy();
         this.RequestInterstitial();
     }
 
@@ -437,6 +439,7 @@ public class AdManager : MonoBehaviour
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print("OnAdLoaded event received.");
+        this.interstitial.Destroy();
         this.RequestInterstitial();
     }
 

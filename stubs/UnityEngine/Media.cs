@@ -107,6 +107,16 @@ namespace UnityEngine
 
         public Color[] GetPixels() => (Color[])pixels.Clone();
 
+        // The colour at (u, v) in 0..1, blended from the four nearest pixels; the texture repeats beyond its edges.
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int i = (int)Math.Floor(x), j = (int)Math.Floor(y);
+            float fx = x - i, fy = y - j;
+            Color at(int a, int b) => pixels[((b % height + height) % height) * width + (a % width + width) % width];
+            return Color.Lerp(Color.Lerp(at(i, j), at(i + 1, j), fx), Color.Lerp(at(i, j + 1), at(i + 1, j + 1), fx), fy);
+        }
+
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
             if (colors.Length < blockWidth * blockHeight)

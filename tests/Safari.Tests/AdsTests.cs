@@ -60,9 +60,12 @@ public class AdsTests
     {
         var ads = Unstarted();
         Game.Set(ads, "androidInterstitialId", "");
+        Game.Set(ads, "androidBannerId", "");
         Host.Run(0.1f);
         Assert.False(ads.isInterstitialLoaded());
         Assert.True(Play.log.Count(l => l == "Interstitial Failed to load: Invalid ad unit id") > 2);
+        // each banner that failed is destroyed before the next is asked for
+        Assert.True(Play.log.Count(l => l == "AdMob: banner destroyed") > 2);
     }
 
     [Fact]

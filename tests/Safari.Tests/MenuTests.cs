@@ -88,7 +88,7 @@ public class MenuTests
         Play.Send("WebView", "closeWebView");
         Host.Frame();
         Assert.False(view.visible);
-        Assert.Null(GameObject.Find("WebViewObject").GetComponent<WebViewObject>());
+        Assert.False(GameObject.Find("WebViewObject"));
         Assert.True(GameObject.Find("BtnPrivacy"));
         Assert.False(GameObject.Find("PrivacyPanel"));
         Assert.False(GameObject.Find("BtnClose"));
@@ -107,6 +107,9 @@ public class MenuTests
         Assert.True(File.Exists(Icon("Jungle Run")));
         Assert.False(File.Exists(Icon("Desert Race")));
         Assert.False(File.Exists(Icon("Sky Glide")));
+        // a smaller icon, red on its left half and blue on its right, is scaled to the same size
+        png = BigGustave.Png.Open(File.ReadAllBytes(Icon("Savanna Cup")));
+        Assert.Equal((215, 149, 255, 255), (png.Width, png.Height, png.GetPixel(20, 70).R, png.GetPixel(195, 70).B));
 
         Play.Send("Desert Race", "OnClicked");
         Assert.Equal("Application.OpenURL market://details?id=com.example.desertrace", Play.log.Last());
